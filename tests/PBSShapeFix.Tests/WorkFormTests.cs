@@ -95,5 +95,30 @@ namespace PBSShapeFix.Tests
             Assert.Equal(before[0], File.ReadAllBytes(notPbs));
             Assert.Equal(before[1], File.ReadAllBytes(badStats));
         }
+
+        [Fact]
+        public void AddsTemplateShapesAndWritesThePbsBack()
+        {
+            var path = WriteFile("pokemon.txt",
+                Species(1, "BULBASAUR", "Height=1.0\nEvolutions=IVYSAUR,Level,16,VENUSAUR,Level,32\n").Replace("Height=0.7\n", "").Replace("Medium", "Parabolic") +
+                Species(2, "IVYSAUR", "Shape=5\n") +
+                Species(3, "EEVEE", "Shape=0\n") +
+                Species(4, "NOTINTEMPLATE", ""));
+
+            Assert.Equal("Success", RunProgram(path, "Open"));
+            var sections = File.ReadAllText(path).Replace("\r", "").Split('[');
+            Assert.Equal(5, sections.Length);
+            Assert.Contains("\nShape=8\n", sections[1]);
+            Assert.Contains("\nShape=5\n", sections[2]);
+            Assert.Contains("\nShape=8\n", sections[3]);
+            Assert.Contains("\nShape=0\n", sections[4]);
+            Assert.Contains("\nBaseStats=45,49,50,46,65,66\n", sections[1]);
+            Assert.Contains("\nEffortPoints=0,0,0,1,2,0\n", sections[1]);
+            Assert.Contains("\nGrowthRate=MediumSlow\n", sections[1]);
+            Assert.Contains("\nGrowthRate=MediumFast\n", sections[2]);
+            Assert.Contains("\nEvolutions=IVYSAUR,Level,16,VENUSAUR,Level,32\n", sections[1]);
+            Assert.Contains("\nHeight=1.0\n", sections[1]);
+            Assert.Contains("\nMoves=1,TACKLE,5,GROWL\n", sections[4]);
+        }
     }
 }
