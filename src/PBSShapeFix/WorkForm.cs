@@ -38,10 +38,10 @@ namespace PBSShapeFix
                 var pkmns = decompiled as List<Pokemon>;
                 // get the template shapes
                 var template_entries = new Dictionary<string, int>();
-                var sr = new StreamReader(File.OpenRead("template.txt"));
+                var sr = new StreamReader(File.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "template.txt")));
                 var str = sr.ReadToEnd();
                 sr.Close();
-                var entries = str.Split('\n').ToList();
+                var entries = str.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).ToList();
                 foreach (var entry in entries)
                 {
                     var key = entry.Split('=')[0].Replace("\r", "");

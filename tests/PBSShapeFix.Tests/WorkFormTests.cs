@@ -10,11 +10,11 @@ namespace PBSShapeFix.Tests
 {
     public class WorkFormTests
     {
-        // runs the program as Program.Main does, answering the file dialog with the given file and button,
-        // and returns the title of the message box it shows ("Success" or "Error"), or null if it shows none
+        // runs the program as Program.Main does, from a working folder other than its own, answering the file dialog
+        // with the given file and button, and returns the title of the message box it shows ("Success" or "Error"), or null if it shows none
         static string RunProgram(string fileName, string button)
         {
-            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            Environment.CurrentDirectory = Path.GetTempPath();
             string shown = null;
             var thread = new Thread(() =>
             {
@@ -105,7 +105,12 @@ namespace PBSShapeFix.Tests
                 Species(3, "EEVEE", "Shape=0\n") +
                 Species(4, "NOTINTEMPLATE", ""));
 
-            Assert.Equal("Success", RunProgram(path, "Open"));
+            // the template beside the program, saved with a blank line and a newline at its end
+            var template = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "template.txt");
+            var shipped = File.ReadAllText(template);
+            File.WriteAllText(template, shipped.Replace("\nIVYSAUR=", "\r\n\r\nIVYSAUR=") + "\r\n");
+            try { Assert.Equal("Success", RunProgram(path, "Open")); }
+            finally { File.WriteAllText(template, shipped); }
             var sections = File.ReadAllText(path).Replace("\r", "").Split('[');
             Assert.Equal(5, sections.Length);
             Assert.Contains("\nShape=8\n", sections[1]);
