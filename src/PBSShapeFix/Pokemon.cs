@@ -123,7 +123,7 @@ namespace PBSShapeFix
         // returns the moveset in the order it is presented in the PBS
         public string GetMoveString {
             get {
-                var output = (string)null;
+                string output = null;
                 for (int i = 0; i < Moves.Count; i++)
                 {
                     output += Moves[i].Level.ToString() + ',' + Moves[i].Name;
