@@ -44,8 +44,8 @@ namespace PBSShapeFix
                 var entries = str.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).ToList();
                 foreach (var entry in entries)
                 {
-                    var key = entry.Split('=')[0].Replace("\r", "");
-                    var value = Int(entry.Split('=')[1].Replace("\r", ""));
+                    var key = entry.Split('=')[0];
+                    var value = Int(entry.Split('=')[1]);
                     template_entries.Add(key, value);
                 }
                 // now iterate through the pokemon files, and if the iname is in the template, set it to the template's value
